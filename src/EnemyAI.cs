@@ -106,17 +106,16 @@ public class EnemyAI : SetInitPlayer {
             Debug.DrawLine(rayorigion, h.point, Color.red);
         }
 
-        // Only the first entry of hits is kept, and RaycastAll does not sort hits by distance, so
-        // this need not be the nearest collider.
+        // RaycastAll does not sort hits by distance, so the nearest of this ray is looked for.
+        hit = new RaycastHit();
         foreach(RaycastHit h in hits)
         {
-            hit = h;
-            break;
+            if (hit.collider == null || h.distance < hit.distance)
+                hit = h;
         }
         
-        // If hits is empty, hit keeps the value from an earlier shot or stays default with no
-        // collider.
-        if (hit.collider.gameObject.tag == "Player")
+        // With no hit, hit has no collider and nothing is damaged.
+        if (hit.collider != null && hit.collider.gameObject.tag == "Player")
         {
             AudioSource.PlayClipAtPoint(hitsounds, hit.point);
             GameObject particle = Instantiate(hitaffects, hit.point, Quaternion.LookRotation(hit.normal)) as GameObject;

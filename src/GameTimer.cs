@@ -24,10 +24,9 @@ public class GameTimer : MonoBehaviour {
 
     void Update()
     {
-        timer_text.GetComponent<Text>().text = (temp / 60).ToString() + ": " + (temp % 60).ToString();
-        // The display reads temp before it is updated, so the label lags one frame behind. The
-        // index assumes level scenes start at build index 2.
+        // The index assumes level scenes start at build index 2.
         temp = GameController.TimerPerlevel[Application.loadedLevel-2] - (int)current_time;
+        timer_text.GetComponent<Text>().text = (temp / 60).ToString() + ": " + (temp % 60).ToString();
         PlayerPrefs.SetInt("Seconds", (int)current_time);
         if (TimerCompleted() && !GameController.IsGameOver && !GameController.IsGamePaused)
         {

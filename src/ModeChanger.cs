@@ -32,10 +32,9 @@ public class ModeChanger : MonoBehaviour
         // Static, so it keeps its value across scenes; each Start resets it to 100.
         _playerHeath = 100.0f;
         mc = MC.Robo;
-        // The default call skips inactive objects, so only renderers active at Start are cached
-        // for the blink.
-        carMeshs = _car.GetComponentsInChildren<Component>();
-        robmeshs = _robo.GetComponentsInChildren<Component>();
+        // Inactive objects are included: the car is inactive at Start.
+        carMeshs = _car.GetComponentsInChildren<Component>(true);
+        robmeshs = _robo.GetComponentsInChildren<Component>(true);
     }
 
     // Update is called once per frame
