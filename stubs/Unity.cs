@@ -63,7 +63,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
@@ -226,7 +225,6 @@ namespace UnityEngine
     {
         string playing;
         public bool isPlaying => playing != null;
-        public bool IsPlaying(string name) => playing == name;
         public void Play(string name) => playing = name;
         public void CrossFade(string name) => playing = name;
         public void Stop() => playing = null;
