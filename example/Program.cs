@@ -32,7 +32,8 @@ for (int frame = 1; !GameController.IsGameOver; frame++)
 {
     if (frame == 150) { Console.WriteLine("pause"); Level.game.PauseGame(); }
     if (frame == 200) { Console.WriteLine("resume"); Level.game.ResumeGame(); }
-    if (frame == 250) { Console.WriteLine("fire down"); Level.gun.Set_Fire_down(); }
+    if (frame == 250 || frame == 330) { Console.WriteLine("fire down"); Level.gun.Set_Fire_down(); }
+    if (frame == 310) { Console.WriteLine("fire up"); Level.gun.Set_Fire_Up(); }
     if (frame == 60 || frame == 125) { Level.modes.Converter(); Console.WriteLine("switch to " + Level.modes.mc); }
     Host.Frame(0.02f);
     if (frame % 50 == 0 || GameController.IsGameOver)
