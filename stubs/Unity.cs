@@ -175,7 +175,7 @@ namespace UnityEngine
     {
         internal bool started;
         public static void print(object message) => Console.WriteLine(message);
-        public void StartCoroutine(IEnumerator routine) => Host.Step((this, routine, 0f, 0));
+        public void StartCoroutine(IEnumerator routine) => Host.Step(this, routine);
     }
 
     public class WaitForSeconds { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
@@ -246,9 +246,9 @@ namespace UnityEngine
         internal static List<GameObject> Live => objects.Where(o => o.activeInHierarchy).ToList();
 
         // Runs a coroutine to its next yield and keeps it until then.
-        internal static void Step((MonoBehaviour owner, IEnumerator it, float wake, int frame) r)
+        internal static void Step(MonoBehaviour owner, IEnumerator it)
         {
-            if (r.it.MoveNext()) routines.Add((r.owner, r.it, Time.time + ((r.it.Current as WaitForSeconds)?.seconds ?? 0), frame));
+            if (it.MoveNext()) routines.Add((owner, it, Time.time + ((it.Current as WaitForSeconds)?.seconds ?? 0), frame));
         }
 
         // One frame of dt seconds: Start once for each newly active behaviour, then Update on each,
@@ -264,7 +264,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in all.Where(b => b && b.gameObject.activeInHierarchy)) Call(b, "Update");
             foreach (var r in routines.ToList())
                 if (!r.owner) routines.Remove(r);
-                else if (r.frame < frame && r.wake <= Time.time) { routines.Remove(r); Step(r); }
+                else if (r.frame < frame && r.wake <= Time.time) { routines.Remove(r); Step(r.owner, r.it); }
             foreach (AI.NavMeshAgent a in Live.SelectMany(o => o.components.OfType<AI.NavMeshAgent>())) a.Move(dt);
             foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
             {
