@@ -26,8 +26,6 @@ public class EnemyAI : SetInitPlayer {
     void Start() {
         FindTarget();
 
-        if (target == null) return;
-        
         navagent = GetComponent<UnityEngine.AI.NavMeshAgent>();
         animations = GetComponent<Animation>();
         firesource = GetComponent<AudioSource>();

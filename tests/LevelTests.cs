@@ -29,6 +29,9 @@ public class LevelTests
     {
         Level.enemies[0].gameObject.SetActive(false);
         EnemyAI enemy = Level.enemies[1];
+        Level.robot.gameObject.SetActive(false);
+        Play(0.1f);
+        Level.robot.gameObject.SetActive(true);
         Play(0.1f);
         Assert.True(Away(enemy) > 20);
         while (!enemy.isStartFiring) Play(0.02f);
