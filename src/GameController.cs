@@ -29,7 +29,6 @@ public class GameController : MonoBehaviour {
         if (IsGameOver) return;
         IsGameOver = true;
         message.text = result == 1 ? "Level complete" : result == 2 ? "Time over" : "You died";
-        print(message.text);
     }
 
     public void PauseGame()
