@@ -157,9 +157,9 @@ public class ModeChanger : MonoBehaviour
     {
         // The first kill scores 100, then each kill adds 1000: 0 → 100 → 1100 → 2100. The score
         // persists through PlayerPrefs across runs.
-        int scroe = (PlayerPrefs.GetInt("Score") == 0 ? 100 : PlayerPrefs.GetInt("Score") + 1000);
-        PlayerPrefs.SetInt("Score", scroe);
+        int score = (PlayerPrefs.GetInt("Score") == 0 ? 100 : PlayerPrefs.GetInt("Score") + 1000);
+        PlayerPrefs.SetInt("Score", score);
       
-        return scroe;
+        return score;
     }
 }
