@@ -45,9 +45,9 @@ public class MachineGun : MonoBehaviour {
 
                 if (target)
                 {
-                    Quaternion targetpos = Quaternion.LookRotation(target.position - transform.position);
+                    Quaternion targetRotation = Quaternion.LookRotation(target.position - transform.position);
                     // Turns the gun gradually toward the target each frame.
-                    transform.rotation = Quaternion.Slerp(transform.rotation, targetpos, Time.deltaTime * 2);
+                    transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2);
                 }
             }
 
@@ -70,8 +70,8 @@ public class MachineGun : MonoBehaviour {
                 // Keeps the spawned bullet from colliding with the root object carrying the gun.
                 Physics.IgnoreCollision(bullet.GetComponent<Collider>(), transform.root.GetComponent<Collider>());
 
-                GameObject muzzile1 = Instantiate(muzzile.gameObject, muzilepos.position, muzilepos.rotation) as GameObject;
-                Destroy(muzzile1, 0.5f);
+                GameObject flash = Instantiate(muzzile.gameObject, muzilepos.position, muzilepos.rotation) as GameObject;
+                Destroy(flash, 0.5f);
 
             }
         }
