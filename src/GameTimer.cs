@@ -15,7 +15,7 @@ public class GameTimer : MonoBehaviour {
 
     GameObject timer_text;
 
-    private int temp;
+    private int time_left;
 
     void Start()
     {
@@ -25,8 +25,8 @@ public class GameTimer : MonoBehaviour {
     void Update()
     {
         // The index assumes level scenes start at build index 2.
-        temp = GameController.TimerPerlevel[Application.loadedLevel-2] - (int)current_time;
-        timer_text.GetComponent<Text>().text = (temp / 60).ToString() + ": " + (temp % 60).ToString();
+        time_left = GameController.TimerPerlevel[Application.loadedLevel-2] - (int)current_time;
+        timer_text.GetComponent<Text>().text = (time_left / 60).ToString() + ": " + (time_left % 60).ToString();
         PlayerPrefs.SetInt("Seconds", (int)current_time);
         if (TimerCompleted() && !GameController.IsGameOver && !GameController.IsGamePaused)
         {
