@@ -8,7 +8,7 @@ public class GameTimer : MonoBehaviour {
 
     private float pause_time = 0.0f;
     private float pause_offset = 0.0f;
-    private bool paused_time = false;
+    private bool timer_paused = false;
 
     public float current_time = 0.0f;
     private bool start_timer = false;
@@ -50,20 +50,20 @@ public class GameTimer : MonoBehaviour {
 
     public void Pause_time()
     {
-        paused_time = true;
+        timer_paused = true;
         pause_offset = Time.timeSinceLevelLoad;
     }
 
     public void Resume_time()
     {
-        paused_time = false;
+        timer_paused = false;
         // Adds this pause's length to the running total so paused time is not counted.
         pause_time = pause_time + (Time.timeSinceLevelLoad - pause_offset);
     }
 
     public bool TimerCompleted()
     {
-        if (!paused_time && start_timer)
+        if (!timer_paused && start_timer)
         {
             if (offset_time > Time.timeSinceLevelLoad - pause_time)
             {
