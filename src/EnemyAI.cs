@@ -47,11 +47,11 @@ public class EnemyAI : SetInitPlayer {
                 {
                     isStartFiring = true;
                     navagent.Stop();
-                    Vector3 tempTarget = target.position - transform.position;
+                    Vector3 lookDirection = target.position - transform.position;
                     // Flatten the direction so the enemy turns only around the vertical axis and
                     // never tilts toward a higher or lower player.
-                    tempTarget.y = 0;
-                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(tempTarget), 4 * Time.deltaTime);
+                    lookDirection.y = 0;
+                    transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(lookDirection), 4 * Time.deltaTime);
                 }
                 else
                 {
